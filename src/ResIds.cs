@@ -1,0 +1,28 @@
+/// <summary>
+/// resources used by this plugin
+/// </summary>
+internal enum ResIds
+{
+    IDS_LABEL_PROMPT,
+    IDS_LABEL_CAPTION,
+    IDS_DISPLAY_NAME,
+    IDS_LABEL_GROUP,
+    IDS_LABEL_SHOW_CANCEL,
+    IDS_TIP_SHOW_CANCEL,
+    IDS_TIP_CAPTION,
+    IDS_TIP_PROMPT,
+    IDS_MSG_SHOW_CANCEL,
+    IDS_MSG_YES,
+    IDS_MSG_NO,
+    IDS_BTN_CONTINUE,
+    IDS_BTN_STOP,
+    IDS_IMAGE,
+    IDS_TT_IMAGE,
+    IDS_NONE,
+    IDS_WARNING,
+    IDS_INFORMATION,
+    IDS_QUESTION,
+    IDS_ERROR,
+    IDS_PREVIEW,
+    IDS_TT_PREVIEW
+}
