@@ -165,7 +165,7 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         {
             // The preview uses the editor's current text and the chosen icon, which can be null
             // for None.
-            PEMessageBox messageBox = new PEMessageBox(ultraTextEditorPrompt.Text, 
+            PromptsMessageBox messageBox = new PromptsMessageBox(ultraTextEditorPrompt.Text, 
                 ultraTextEditorCaption.Text, 
                 GetImageFromImageID((int) cbIconSelection.SelectedItem.DataValue),
                 this.LString(ResIds.IDS_BTN_CONTINUE),this.LString(ResIds.IDS_BTN_STOP),

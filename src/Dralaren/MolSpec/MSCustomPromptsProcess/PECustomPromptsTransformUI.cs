@@ -115,8 +115,8 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
                                               System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0]);
             // The Stop text is passed even when showCancel is false; the flag alone decides
             // whether that button appears.
-            PEMessageBox msgBoxPromptsDlg =
-                                new PEMessageBox(
+            PromptsMessageBox msgBoxPromptsDlg =
+                                new PromptsMessageBox(
                                     prompt,
                                     caption,
                                     selectedIcon,
@@ -149,8 +149,8 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         /// <param name="data">box to present</param>
         private void ShowPromptsMessageBox(object data)
         {
-            // data is always the PEMessageBox passed to Send above.
-            PEMessageBox msgBoxPromptsDlg = (PEMessageBox)data;
+            // data is always the PromptsMessageBox passed to Send above.
+            PromptsMessageBox msgBoxPromptsDlg = (PromptsMessageBox)data;
             msgBoxPromptsDlg.ShowDialog();
         }
 

@@ -32,6 +32,7 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
 
         #region Data Members
         private bool bShowStopButton;
+        private Image promptImage = SystemIcons.Exclamation.ToBitmap();
         private IContainer components;
         private UltraPictureBox ultraPictureBox;
         private UltraLabel ultraLabelPrompt;
@@ -44,6 +45,8 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         #region Constructors
         public PromptsMessageBox(string promptText, string captionText, bool showStopButton)
         {
+            // Set before the prompt text, whose size change lays out the buttons by this flag.
+            bShowStopButton = showStopButton;
             InitializeComponent();
             try
             {
@@ -58,12 +61,22 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
 
                 ultraButtonContinue.Text = ls.LString(ResIds.IDS_BTN_CONTINUE);
                 ultraButtonStop.Text = ls.LString(ResIds.IDS_BTN_STOP);
-
-                bShowStopButton = showStopButton;
             }
             catch (Exception)
             {
             }
+        }
+
+        /// <summary>
+        /// Shows the given image (none for null) and labels Continue and Stop with the given texts.
+        /// </summary>
+        public PromptsMessageBox(string promptText, string captionText, Image image,
+            string continueText, string stopText, bool showStopButton)
+            : this(promptText, captionText, showStopButton)
+        {
+            promptImage = image;
+            ultraButtonContinue.Text = continueText;
+            ultraButtonStop.Text = stopText;
         }
         #endregion
 
@@ -73,8 +86,8 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         {
             try
             {
-                // This form always shows the exclamation icon; it takes no icon argument.
-                ultraPictureBox.Image = SystemIcons.Exclamation.ToBitmap();
+                // The three-argument form shows the exclamation icon, the other one its given image.
+                ultraPictureBox.Image = promptImage;
                 // With the control box hidden, the operator closes the dialog with the buttons.
                 ControlBox = false;
             }
@@ -152,10 +165,11 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
             ultraButtonContinue.Left = ultraButtonStop.Left - ultraButtonContinue.Width - ultraButtonContinue.Margin.Right;
             ultraButtonContinue.Size = ultraButtonStop.Size;
             // This must come after the placement above. Without Stop, Continue moves into Stop's
-            // slot at the right edge.
+            // slot at the right edge. A hidden Stop is no longer docked, so that slot is taken from
+            // panel1 rather than from Stop's own, possibly stale, location.
             if (!bShowStopButton)
             {
-                ultraButtonContinue.Location = ultraButtonStop.Location;
+                ultraButtonContinue.Location = new Point(panel1.ClientSize.Width - ultraButtonStop.Width, ultraButtonStop.Top);
                 ultraButtonStop.Visible = false;
             }
         }
