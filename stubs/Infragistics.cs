@@ -21,11 +21,6 @@ namespace Infragistics.Win
         public object DataValue { get; set; }
         public string DisplayText { get; set; }
         public Image Image { get; set; }
-
-        public override string ToString()
-        {
-            return DisplayText;
-        }
     }
 
     public enum EmbeddableElementDisplayStyle
