@@ -56,6 +56,8 @@ public class PromptsStepTests
             Assert.Equal(new[] { "None", "Information", "Question", "Warning", "Error" },
                 images.ListItems.Select(item => item.DisplayText));
             Assert.Equal(32, images.SelectedItem.DataValue);
+            Join(plugin);
+            Assert.Equal("Insert\r\nsample", table["Prompt"]);
 
             caption.Text = "New";
             Assert.Equal("New", table["Caption"]);
@@ -103,11 +105,12 @@ public class PromptsStepTests
     public void RunStopsTheChainOnStopAndGoesOnOnContinue()
     {
         PETransformUIImpl transformUI = Join(NewPlugin());
-        bool stopShown;
+        bool stopShown = false;
 
-        Answer("ultraButtonStop", () => Assert.False(Run(transformUI)), out stopShown);
+        Answer("ultraButtonStop", () => Assert.False(Run(transformUI)),
+            box => stopShown = Find<Button>(box, "ultraButtonStop").Visible);
         Assert.True(stopShown);
-        Answer("ultraButtonContinue", () => Assert.True(Run(transformUI)), out stopShown);
+        Answer("ultraButtonContinue", () => Assert.True(Run(transformUI)), box => { });
     }
 
     [Theory]
@@ -125,15 +128,18 @@ public class PromptsStepTests
             plugin.centralTransformParameters.RemoveAt(3);
         }
         PETransformUIImpl transformUI = Join(plugin);
-        bool stopShown;
+        string[] shown = null;
+        Image shownIcon = null;
 
-        PromptsMessageBox box = Answer("ultraButtonContinue", () => Run(transformUI), out stopShown);
+        Answer("ultraButtonContinue", () => Run(transformUI), box =>
+        {
+            shown = new[] { box.Text, Find<Label>(box, "ultraLabelPrompt").Text,
+                Find<Button>(box, "ultraButtonContinue").Text, Find<Button>(box, "ultraButtonStop").Text };
+            shownIcon = Copy(Find<PictureBox>(box, "ultraPictureBox").Image);
+        });
 
-        Assert.Equal("Sample", box.Text);
-        Assert.Equal("Load the sample", Find<Label>(box, "ultraLabelPrompt").Text);
-        Assert.Equal(new[] { "Continue", "Stop" },
-            new[] { Find<Button>(box, "ultraButtonContinue").Text, Find<Button>(box, "ultraButtonStop").Text });
-        AssertIcon(icon, Find<PictureBox>(box, "ultraPictureBox").Image);
+        Assert.Equal(new[] { "Sample", "Load the sample", "Continue", "Stop" }, shown);
+        AssertIcon(icon, shownIcon);
     }
 
     [Fact]
@@ -145,15 +151,18 @@ public class PromptsStepTests
             Find<TextBox>(form, "ultraTextEditorPrompt").Text = "Preview prompt";
             Find<CheckBox>(form, "ultraCheckEditorShowCancel").Checked = false;
             Find<PELabeledComboBox>(form, "cbIconSelection").SelectedIndex = 1;
-            bool stopShown;
+            object[] shown = null;
+            Image shownIcon = null;
 
-            PromptsMessageBox box = Answer("ultraButtonContinue",
-                () => Find<Button>(form, "btnTest").PerformClick(), out stopShown);
+            Answer("ultraButtonContinue", () => Find<Button>(form, "btnTest").PerformClick(), box =>
+            {
+                shown = new object[] { box.Text, Find<Label>(box, "ultraLabelPrompt").Text,
+                    Find<Button>(box, "ultraButtonStop").Visible };
+                shownIcon = Copy(Find<PictureBox>(box, "ultraPictureBox").Image);
+            });
 
-            Assert.Equal("Preview caption", box.Text);
-            Assert.Equal("Preview prompt", Find<Label>(box, "ultraLabelPrompt").Text);
-            Assert.False(stopShown);
-            AssertIcon("Information", Find<PictureBox>(box, "ultraPictureBox").Image);
+            Assert.Equal(new object[] { "Preview caption", "Preview prompt", false }, shown);
+            AssertIcon("Information", shownIcon);
         }
     }
 
@@ -224,13 +233,14 @@ public class PromptsStepTests
     }
 
     /// <summary>
-    /// clicks the named button of the prompt box that open() shows, and returns the box; a box that
-    /// the click leaves open is closed with Abort, so that the test fails instead of hanging
+    /// hands the prompt box that open() shows to look(), which reads it before it closes, then clicks
+    /// the named button; a box that the click leaves open is closed with Abort, so that the test
+    /// fails instead of hanging
     /// </summary>
-    private static PromptsMessageBox Answer(string button, Action open, out bool stopShown)
+    private static void Answer(string button, Action open, Action<PromptsMessageBox> look)
     {
         PromptsMessageBox box = null;
-        bool stopVisible = false;
+        DialogResult clicked = DialogResult.None;
         using (Timer timer = new Timer { Interval = 50 })
         {
             timer.Tick += (sender, args) =>
@@ -243,7 +253,8 @@ public class PromptsStepTests
                 else if (shown != null)
                 {
                     box = shown;
-                    stopVisible = Find<Button>(box, "ultraButtonStop").Visible;
+                    look(box);
+                    clicked = Find<Button>(box, button).DialogResult;
                     Find<Button>(box, button).PerformClick();
                 }
             };
@@ -251,9 +262,12 @@ public class PromptsStepTests
             open();
         }
         Assert.NotNull(box);
-        Assert.Equal(Find<Button>(box, button).DialogResult, box.DialogResult);
-        stopShown = stopVisible;
-        return box;
+        Assert.Equal(clicked, box.DialogResult);
+    }
+
+    private static Image Copy(Image image)
+    {
+        return image == null ? null : new Bitmap(image);
     }
 
     private static void AssertIcon(string systemIcon, Image shown)

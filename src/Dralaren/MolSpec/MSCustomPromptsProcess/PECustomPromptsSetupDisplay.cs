@@ -59,8 +59,8 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
                 ultraTextEditorCaption.Text = (string) transformParameters["Caption"];
                 ultraTextEditorPrompt.Text = (string) transformParameters["Prompt"];
                 // The multiline editor breaks lines only on "\r\n", so stored bare "\n" line ends
-                // are widened for display.
-                ultraTextEditorPrompt.Text = ultraTextEditorPrompt.Text.Replace("\n", "\r\n");
+                // are widened for display; "\r\n" pairs already stored stay as they are.
+                ultraTextEditorPrompt.Text = ultraTextEditorPrompt.Text.Replace("\r\n", "\n").Replace("\n", "\r\n");
                 // This is reached only if the casts above succeed. 48 is the Warning entry, so the
                 // casts on "Image" in the Load handler and in the summary find an int.
                 if (!transformParameters.Contains("Image"))
@@ -163,14 +163,15 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
 
         private void btnTest_Click(object sender, EventArgs e)
         {
-            // The preview uses the editor's current text and the chosen icon, which can be null
-            // for None.
+            // The preview uses the editor's current text and the chosen icon, which is null for
+            // None and when no entry is selected.
             PromptsMessageBox messageBox = new PromptsMessageBox(ultraTextEditorPrompt.Text, 
                 ultraTextEditorCaption.Text, 
-                GetImageFromImageID((int) cbIconSelection.SelectedItem.DataValue),
+                cbIconSelection.SelectedItem == null ? null : GetImageFromImageID((int) cbIconSelection.SelectedItem.DataValue),
                 this.LString(ResIds.IDS_BTN_CONTINUE),this.LString(ResIds.IDS_BTN_STOP),
                 ultraCheckEditorShowCancel.Checked);
             messageBox.ShowDialog();
+            messageBox.Dispose();
         }
         #endregion
 
@@ -233,7 +234,7 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
 
         /// <summary>
         /// Returns null for 0 and for any unknown code. Otherwise each call makes a new bitmap that
-        /// belongs to the caller.
+        /// belongs to the caller, or to the PromptsMessageBox it is handed to.
         /// </summary>
         public static Image GetImageFromImageID(int imageID)
         { 

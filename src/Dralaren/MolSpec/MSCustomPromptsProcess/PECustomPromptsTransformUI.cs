@@ -150,8 +150,11 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         private void ShowPromptsMessageBox(object data)
         {
             // data is always the PromptsMessageBox passed to Send above.
+            // It is disposed here, on the GUI thread that made its window; its DialogResult stays
+            // readable for RunTransformEx.
             PromptsMessageBox msgBoxPromptsDlg = (PromptsMessageBox)data;
             msgBoxPromptsDlg.ShowDialog();
+            msgBoxPromptsDlg.Dispose();
         }
 
         #endregion

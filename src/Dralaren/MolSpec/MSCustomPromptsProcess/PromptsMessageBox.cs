@@ -68,12 +68,14 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         }
 
         /// <summary>
-        /// Shows the given image (none for null) and labels Continue and Stop with the given texts.
+        /// Shows the given image (none for null), which it disposes with itself, and labels Continue
+        /// and Stop with the given texts.
         /// </summary>
         public PromptsMessageBox(string promptText, string captionText, Image image,
             string continueText, string stopText, bool showStopButton)
             : this(promptText, captionText, showStopButton)
         {
+            promptImage.Dispose();
             promptImage = image;
             ultraButtonContinue.Text = continueText;
             ultraButtonStop.Text = stopText;
@@ -181,6 +183,10 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (promptImage != null))
+            {
+                promptImage.Dispose();
             }
             base.Dispose(disposing);
         }
