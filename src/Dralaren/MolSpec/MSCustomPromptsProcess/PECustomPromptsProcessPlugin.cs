@@ -39,9 +39,8 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         /// </summary>
         private void InitializeTransformParameters()
         {
-            // Defaults are empty caption and prompt, Stop button shown, and Image 0, which is the
-            // None entry in the setup list. Nothing is added when centralTransformParameters is
-            // null.
+            // Defaults are empty caption and prompt, Stop button shown, and the None entry of the
+            // setup list as Image. Nothing is added when centralTransformParameters is null.
             try
             {
                 if (centralTransformParameters != null)
@@ -49,7 +48,7 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
                     centralTransformParameters.Add("Caption", "");
                     centralTransformParameters.Add("Prompt", "");
                     centralTransformParameters.Add("ShowCancelBtn", true);
-                    centralTransformParameters.Add("Image", 0);
+                    centralTransformParameters.Add("Image", (int) MessageBoxIcon.None);
                 }
             }
             catch (Exception)

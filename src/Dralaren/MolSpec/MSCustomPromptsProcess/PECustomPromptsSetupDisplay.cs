@@ -61,11 +61,11 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
                 // The multiline editor breaks lines only on "\r\n", so stored bare "\n" line ends
                 // are widened for display; "\r\n" pairs already stored stay as they are.
                 ultraTextEditorPrompt.Text = ultraTextEditorPrompt.Text.Replace("\r\n", "\n").Replace("\n", "\r\n");
-                // This is reached only if the casts above succeed. 48 is the Warning entry, so the
-                // casts on "Image" in the Load handler and in the summary find an int.
+                // This is reached only if the casts above succeed. The Warning entry's code is an
+                // int, so the casts on "Image" in the Load handler and in the summary find one.
                 if (!transformParameters.Contains("Image"))
                 {
-                    transformParameters.Add("Image", 48);
+                    transformParameters.Add("Image", (int) MessageBoxIcon.Warning);
                 }
             }
             catch (Exception)
@@ -141,12 +141,12 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
             SetTooltip(btnTest, LString(ResIds.IDS_TT_PREVIEW));
 
             // These codes must stay in step with the switches in GetImageFromImageID and
-            // GetImageNameFromImageID; 0 means no image.
-            cbIconSelection.AddListItem(0, LString(ResIds.IDS_NONE));
-            cbIconSelection.AddListItem(64, LString(ResIds.IDS_INFORMATION), Bitmap.FromHicon(SystemIcons.Information.Handle));
-            cbIconSelection.AddListItem(32, LString(ResIds.IDS_QUESTION), SystemIcons.Question.ToBitmap());
-            cbIconSelection.AddListItem(48, LString(ResIds.IDS_WARNING), SystemIcons.Warning.ToBitmap());
-            cbIconSelection.AddListItem(16, LString(ResIds.IDS_ERROR), SystemIcons.Error.ToBitmap());
+            // GetImageNameFromImageID; None means no image.
+            cbIconSelection.AddListItem((int) MessageBoxIcon.None, LString(ResIds.IDS_NONE));
+            cbIconSelection.AddListItem((int) MessageBoxIcon.Information, LString(ResIds.IDS_INFORMATION), Bitmap.FromHicon(SystemIcons.Information.Handle));
+            cbIconSelection.AddListItem((int) MessageBoxIcon.Question, LString(ResIds.IDS_QUESTION), SystemIcons.Question.ToBitmap());
+            cbIconSelection.AddListItem((int) MessageBoxIcon.Warning, LString(ResIds.IDS_WARNING), SystemIcons.Warning.ToBitmap());
+            cbIconSelection.AddListItem((int) MessageBoxIcon.Error, LString(ResIds.IDS_ERROR), SystemIcons.Error.ToBitmap());
 
             // A stored code that matches no entry leaves nothing selected.
             int iconValue = (int) transformParameters["Image"];
@@ -233,7 +233,7 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         }
 
         /// <summary>
-        /// Returns null for 0 and for any unknown code. Otherwise each call makes a new bitmap that
+        /// Returns null for None and for any unknown code. Otherwise each call makes a new bitmap that
         /// belongs to the caller, or to the PromptsMessageBox it is handed to.
         /// </summary>
         public static Image GetImageFromImageID(int imageID)
@@ -241,16 +241,16 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
             Icon icon = null;
             switch (imageID)
             {
-                case 48:
+                case (int) MessageBoxIcon.Warning:
                     icon = SystemIcons.Warning;
                     break;
-                case 16:
+                case (int) MessageBoxIcon.Error:
                     icon = SystemIcons.Error;
                     break;
-                case 64:
+                case (int) MessageBoxIcon.Information:
                     icon = SystemIcons.Information;
                     break;
-                case 32:
+                case (int) MessageBoxIcon.Question:
                     icon = SystemIcons.Question;
                     break;
             }
@@ -266,19 +266,19 @@ namespace Dralaren.MolSpec.MSCustomPromptsProcess
         {
             String imageName = String.Empty;
             ResIds resID = (ResIds)(-1);
-            // Any code without a case, 0 included, is named with the None text.
+            // Any code without a case, None included, is named with the None text.
             switch (imageID)
             {
-                case 48:
+                case (int) MessageBoxIcon.Warning:
                     resID = ResIds.IDS_WARNING;
                     break;
-                case 16:
+                case (int) MessageBoxIcon.Error:
                     resID = ResIds.IDS_ERROR;
                     break;
-                case 64:
+                case (int) MessageBoxIcon.Information:
                     resID = ResIds.IDS_INFORMATION;
                     break;
-                case 32:
+                case (int) MessageBoxIcon.Question:
                     resID = ResIds.IDS_QUESTION;
                     break;
                 default:
